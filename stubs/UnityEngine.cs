@@ -302,8 +302,7 @@ namespace UnityEngine {
 			callback(true);
 		}
 		public static void ShowLeaderboardUI(){
-			foreach(KeyValuePair<string, long> s in scores)
-				Console.WriteLine("Leaderboard " + s.Key + ": " + s.Value);
+			Console.WriteLine("Leaderboard: " + string.Join(", ", scores.Select(s => s.Key + " " + s.Value)));
 		}
 	}
 	public class LocalUser {

@@ -167,8 +167,7 @@ public class ButtonsManager : MonoBehaviour {
 	
 	public void SetNeck(int index){
 		neck = index;
-		// The value passed here is stored as both "Cenario" and "Neck".
-		PlayerPrefs.SetInt("Cenario",index);
+		PlayerPrefs.SetInt("Cenario",cenario);
 		PlayerPrefs.SetInt("Musica",musica);
 		PlayerPrefs.SetInt("Neck",neck);
 		// LoadLevel reads "loadLevel" to choose the target scene, so it has to be written before
@@ -190,6 +189,7 @@ public class ButtonsManager : MonoBehaviour {
 	}
 
 	public void Save(){
+		ranking.Save();
 	}
 	public void SetCenario(int index){
 		panelIndex++;

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// Applies the chosen fretboard texture from the "Neck" preference to the shared material.
+/// Applies the chosen fretboard texture from the "Neck" preference to the shared material and the
+/// chosen scenery from "Cenario" to the background.
 /// </summary>
 public class GameplayManager : MonoBehaviour {
 	public Texture2D[] neck;
@@ -18,6 +19,7 @@ public class GameplayManager : MonoBehaviour {
 	void Start () {
 		// "Neck" must be a valid index into neck or this throws.
 		neckMat.SetTexture("_MainTex",neck[PlayerPrefs.GetInt("Neck")]);
+		backGround.sprite = cenario[PlayerPrefs.GetInt("Cenario")];
 	}
 
 	void RequestBanner(){

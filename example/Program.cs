@@ -68,12 +68,15 @@ public static class Program {
 		Host.Frame();
 	}
 
-	/// <summary>Calls a public method on a component of the object, as a button would.</summary>
+	/// <summary>
+	/// Calls a public method on a component of the object, as a button would; the method may be named as
+	/// Component.Method where two components of the object have it.
+	/// </summary>
 	static void Click(string objectName, string[] words){
 		GameObject go = Find(objectName);
 		object[] args = words.Skip(1).Select(arg => int.TryParse(arg, out int n) ? n : (object)Find(arg)?.transform).ToArray();
 		MethodInfo method = go == null ? null : Host.Components(go).SelectMany(c => c.GetType().GetMethods())
-			.FirstOrDefault(m => m.Name == words[0] && m.GetParameters().Length == args.Length);
+			.FirstOrDefault(m => (m.Name == words[0] || m.DeclaringType.Name + "." + m.Name == words[0]) && m.GetParameters().Length == args.Length);
 		if(method == null)
 			Console.WriteLine("no object " + objectName + " with a method " + string.Join(" ", words));
 		else

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace Stubs {
 	public static class Host {
-		public const float FrameTime = 0.02f;
+		public const double FrameTime = 0.02;
 
 		public static void Scene(string name, Action build){ Engine.scenes[name] = build; }
 		public static string ActiveScene { get { return Engine.scene; } }
@@ -25,8 +25,8 @@ namespace Stubs {
 			Frame();
 		}
 		public static void Frame(){ Engine.Frame(FrameTime); }
-		public static void Wait(float seconds){
-			for(float t = 0; t < seconds - 1e-4f; t += FrameTime)
+		public static void Wait(double seconds){
+			for(int i = 0; i < Math.Round(seconds / FrameTime); i++)
 				Frame();
 		}
 		/// <summary>The key reads as pressed down during the next frame only.</summary>
@@ -36,8 +36,10 @@ namespace Stubs {
 			Advertisement.ready = ready;
 			Advertisement.result = result;
 		}
-		/// <summary>A new install: no preferences, nobody signed in, no scores, no input.</summary>
+		/// <summary>A new start on a new install: no scene, no preferences, nobody signed in, no scores, no input.</summary>
 		public static void Reset(){
+			Engine.Clear();
+			Engine.loading = null;
 			PlayerPrefs.DeleteAll();
 			Social.activated = Social.localUser.authenticated = false;
 			Social.scores.Clear();

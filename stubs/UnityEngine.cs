@@ -230,9 +230,14 @@ namespace UnityEngine {
 			if(go.transform.parent)
 				go.transform.parent.children.Remove(go.transform);
 		}
-		static void Open(){
+		internal static void Clear(){
 			foreach(GameObject go in objects.ToArray())
 				Kill(go);
+			routines.Clear();
+			keys.Clear();
+		}
+		static void Open(){
+			Clear();
 			scene = loading;
 			loading = null;
 			building = true;

@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// The jobs of shared/JOBS.md, each through the example's scenes and commands, from a new install.
 /// </summary>
-public class JobTests {
+public class JobTests : IDisposable {
 
 	readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	readonly StringWriter output = new StringWriter();
@@ -28,6 +28,8 @@ public class JobTests {
 		Scenes.Register();
 		Host.Load("MainMenu");
 	}
+
+	public void Dispose(){ Directory.Delete(folder, true); }
 
 	string Ranking(int song){ return folder + "/Resources/ranking" + song + ".txt"; }
 	static void Run(params string[] lines){

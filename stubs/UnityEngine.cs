@@ -111,12 +111,11 @@ namespace UnityEngine {
 		public void StartCoroutine(IEnumerator routine){ Engine.Run(this, routine, false); }
 	}
 
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds){ this.seconds = seconds; }
 	}
-	public class AsyncOperation : YieldInstruction {
+	public class AsyncOperation {
 		public bool isDone { get; internal set; }
 	}
 
@@ -260,8 +259,8 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static int Clamp(int value, int min, int max){ return Math.Max(min, Math.Min(max, value)); }
 	}
-	public enum KeyCode { None, Return, Escape, UpArrow, DownArrow }
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum KeyCode { Return, Escape, UpArrow, DownArrow }
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
 	public static class Input {
 		public static bool GetKeyDown(KeyCode key){ return Engine.keys.Contains(key); }

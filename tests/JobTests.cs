@@ -170,6 +170,9 @@ public class JobTests : IDisposable {
 		Assert.Equal("200", Coins());
 		Run("click Song2 Desbloquear");
 		Assert.True(Shown("BuyCoins") && Coins() == "200");
+		Run("click Manager CloseComprarMoedas");
+		Assert.False(Shown("BuyCoins"));
+		Run("click Song2 Desbloquear");
 		Run("click Manager CoinsManager.OpenShop");
 		Assert.True(Shown("Shop") && !Shown("BuyCoins"));
 		Host.Load("MainMenu");

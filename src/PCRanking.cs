@@ -90,9 +90,12 @@ public class PCRanking : MonoBehaviour {
 	void FillRankings(){
 		for(int i=0;i<rankings.Length;i++){
 
-			// Ranking files are read from the Resources folder under Application.dataPath, so that
-			// folder must exist as a plain folder when the game runs.
-			System.IO.StreamReader reader = new System.IO.StreamReader(Application.dataPath + "/Resources/" + rankings[i]+".txt");
+			// Ranking files are kept in Application.persistentDataPath, which a built game can write;
+			// a song with no file yet has an empty ranking.
+			string path = Application.persistentDataPath + "/" + rankings[i]+".txt";
+			if(!System.IO.File.Exists(path))
+				continue;
+			System.IO.StreamReader reader = new System.IO.StreamReader(path);
 			string text = reader.ReadToEnd();
 			reader.Close();
 			string file = text;
@@ -125,9 +128,9 @@ public class PCRanking : MonoBehaviour {
 		}
 	}
 	public void Save(){
-		string filePath = Application.dataPath + "/Resources/" + rankings[PlayerPrefs.GetInt("Musica")]+".txt";
+		string filePath = Application.persistentDataPath + "/" + rankings[PlayerPrefs.GetInt("Musica")]+".txt";
 			
-			string val = System.IO.File.ReadAllText(filePath);
+			string val = System.IO.File.Exists(filePath) ? System.IO.File.ReadAllText(filePath) : string.Empty;
 			// Adds one line in the same name*score*percent format that FillRankings parses.
 			val += PlayerPrefs.GetString("Nome");
 			val += "*" + (int)PlayerPrefs.GetFloat("Pontos");

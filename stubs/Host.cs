@@ -17,7 +17,7 @@ namespace Stubs {
 		public static IEnumerable<Component> Components(GameObject go){ return go.components; }
 		public static IReadOnlyDictionary<string, long> Scores { get { return Social.scores; } }
 		public static IReadOnlyList<string> OpenedUrls { get { return Application.opened; } }
-		public static string DataPath { set { Application.dataPath = value; } }
+		public static string PersistentDataPath { set { Application.persistentDataPath = value; } }
 
 		/// <summary>Asks for a scene and runs the frame at whose end it is built.</summary>
 		public static void Load(string name){

@@ -282,7 +282,7 @@ namespace UnityEngine {
 
 	public static class Application {
 		internal static List<string> opened = new List<string>();
-		public static string dataPath { get; internal set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
+		public static string persistentDataPath { get; internal set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
 		public static void OpenURL(string url){
 			opened.Add(url);
 			Console.WriteLine("OpenURL " + url);

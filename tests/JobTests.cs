@@ -21,17 +21,14 @@ public class JobTests : IDisposable {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Console.SetOut(output);
 		Host.Reset();
-		Host.DataPath = folder;
-		Directory.CreateDirectory(folder + "/Resources");
-		for(int i = 0; i < Scenes.Songs; i++)
-			File.WriteAllText(Ranking(i), string.Empty);
+		Host.PersistentDataPath = folder;
 		Scenes.Register();
 		Host.Load("MainMenu");
 	}
 
 	public void Dispose(){ Directory.Delete(folder, true); }
 
-	string Ranking(int song){ return folder + "/Resources/ranking" + song + ".txt"; }
+	string Ranking(int song){ return folder + "/ranking" + song + ".txt"; }
 	static void Run(params string[] lines){
 		foreach(string line in lines)
 			Program.Run(line);
@@ -207,6 +204,7 @@ public class JobTests : IDisposable {
 		Run("type NameField ana", "click Manager SetName");
 		Results("70");
 		Run("click Manager Save", "click Manager ShowRanking");
+		Assert.Equal("ANA*1200*70\n", File.ReadAllText(Ranking(0)));
 		Assert.Equal(new[] { "ANA", "1200", "70%" }, Enumerable.Range(0, 3).Select(i => Text(Find("RankingContent0").GetChild(0).GetChild(i))));
 	}
 

@@ -39,13 +39,15 @@ public class PCRanking : MonoBehaviour {
 
 	void CheckIndex(){
 		// Kept within the panel range; the left arrow is hidden at the first panel and the right
-		// arrow at the last.
+		// arrow at the last, each showing the other arrow.
 		index = Mathf.Clamp(index,0,panel.Length - 1);
-		if(index == 0)
+		if(index == 0){
 			seta[0].gameObject.SetActive(false);
-		else if(index == panel.Length - 1)
+			seta[1].gameObject.SetActive(true);
+		}else if(index == panel.Length - 1){
 			seta[1].gameObject.SetActive(false);
-		else{
+			seta[0].gameObject.SetActive(true);
+		}else{
 			seta[0].gameObject.SetActive(true);
 			seta[1].gameObject.SetActive(true);
         }
@@ -131,8 +133,9 @@ public class PCRanking : MonoBehaviour {
 		string filePath = Application.persistentDataPath + "/" + rankings[PlayerPrefs.GetInt("Musica")]+".txt";
 			
 			string val = System.IO.File.Exists(filePath) ? System.IO.File.ReadAllText(filePath) : string.Empty;
-			// Adds one line in the same name*score*percent format that FillRankings parses.
-			val += PlayerPrefs.GetString("Nome");
+			// Adds one line in the same name*score*percent format that FillRankings parses; a "*" or
+			// line break in the name would split it, so each becomes a space.
+			val += PlayerPrefs.GetString("Nome").Replace("*"," ").Replace("\n"," ");
 			val += "*" + (int)PlayerPrefs.GetFloat("Pontos");
 			val += "*" + PlayerPrefs.GetFloat("Percentage") + "\n";
 			

@@ -66,10 +66,9 @@ public class ButtonsManager : MonoBehaviour {
 			if(percEnd > percent){
 				PlayerPrefs.SetInt(key,(int)PlayerPrefs.GetFloat("Percentage"));
 
-				string id = null;
 				// The leaderboard id comes from musicaKey indexed by the song number, so musicaKey
 				// needs one entry per song.
-				id = musicaKey[PlayerPrefs.GetInt("Musica")];
+				string id = musicaKey[PlayerPrefs.GetInt("Musica")];
 
 				int pontos = (int)PlayerPrefs.GetFloat("Pontos");
 

@@ -64,14 +64,14 @@ public class ItemData : MonoBehaviour {
 	void SetPercent(){
 		// Uses index, which is the song number only when the shop list order matches the song
 		// order.
-		float aux = PlayerPrefs.GetInt("percent" + index);
+		float percent = PlayerPrefs.GetInt("percent" + index);
 
-		if(aux == 100)
+		if(percent == 100)
 			transform.GetChild(5).gameObject.SetActive(true);
 
 		// The slider takes 0 to 1, so 75 percent becomes 0.75.
-		aux/=100;
-		transform.GetChild(3).GetComponent<Slider>().value = aux;
+		percent/=100;
+		transform.GetChild(3).GetComponent<Slider>().value = percent;
 		transform.GetChild(3).GetChild(2).GetComponent<Text>().text = PlayerPrefs.GetInt("percent" + index) + "%";
 	}
 	public void Desbloquear(){

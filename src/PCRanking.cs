@@ -98,32 +98,31 @@ public class PCRanking : MonoBehaviour {
 			if(!System.IO.File.Exists(path))
 				continue;
 			System.IO.StreamReader reader = new System.IO.StreamReader(path);
-			string text = reader.ReadToEnd();
+			string file = reader.ReadToEnd();
 			reader.Close();
-			string file = text;
 			if(!file.Equals(string.Empty)){
 			item = file.Split(new string[]{"\n"},StringSplitOptions.None);
 			// Every line ends in "\n", so Split leaves one empty last entry, which is dropped
 			// here.
-			Item[] list = new Item[item.Length-1];
+			Item[] entries = new Item[item.Length-1];
 
 			for(int j=0;j<item.Length-1;j++){
 				// Each line is name*score*percent; a line with fewer fields or a score that is not
 				// a number throws.
 				string[] values = item[j].Split(new string[]{"*"},StringSplitOptions.None);
-				list[j] = new Item{name = values[0],score = int.Parse(values[1]),percent = values[2]};
+				entries[j] = new Item{name = values[0],score = int.Parse(values[1]),percent = values[2]};
 			}
 
 			// OrderByDescending keeps file order among equal scores.
-			var orderedEmployees = list.OrderByDescending(x => x.score);
+			var orderedItems = entries.OrderByDescending(x => x.score);
 
-			foreach (Item entry in orderedEmployees){
-				Transform tmp = Instantiate(cell) as Transform;
-				tmp.parent = content[i];
-				tmp.localScale = Vector3.one;
-				tmp.GetChild(0).GetComponent<Text>().text = entry.name;
-				tmp.GetChild(1).GetComponent<Text>().text = string.Empty + entry.score;
-				tmp.GetChild(2).GetComponent<Text>().text = entry.percent + "%";
+			foreach (Item entry in orderedItems){
+				Transform row = Instantiate(cell);
+				row.parent = content[i];
+				row.localScale = Vector3.one;
+				row.GetChild(0).GetComponent<Text>().text = entry.name;
+				row.GetChild(1).GetComponent<Text>().text = string.Empty + entry.score;
+				row.GetChild(2).GetComponent<Text>().text = entry.percent + "%";
 
 			}
 			}
@@ -132,14 +131,14 @@ public class PCRanking : MonoBehaviour {
 	public void Save(){
 		string filePath = Application.persistentDataPath + "/" + rankings[PlayerPrefs.GetInt("Musica")]+".txt";
 			
-			string val = System.IO.File.Exists(filePath) ? System.IO.File.ReadAllText(filePath) : string.Empty;
+			string text = System.IO.File.Exists(filePath) ? System.IO.File.ReadAllText(filePath) : string.Empty;
 			// Adds one line in the same name*score*percent format that FillRankings parses; a "*" or
 			// line break in the name would split it, so each becomes a space.
-			val += PlayerPrefs.GetString("Nome").Replace("*"," ").Replace("\n"," ");
-			val += "*" + (int)PlayerPrefs.GetFloat("Pontos");
-			val += "*" + PlayerPrefs.GetFloat("Percentage") + "\n";
+			text += PlayerPrefs.GetString("Nome").Replace("*"," ").Replace("\n"," ");
+			text += "*" + (int)PlayerPrefs.GetFloat("Pontos");
+			text += "*" + PlayerPrefs.GetFloat("Percentage") + "\n";
 			
-			System.IO.File.WriteAllText(filePath, val);
+			System.IO.File.WriteAllText(filePath, text);
 	}
 
 }

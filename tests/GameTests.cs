@@ -10,14 +10,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/JOBS.md, each through the example's scenes and commands, from a new install.
+/// What a player does in the game, each through the example's scenes and commands, from a new install.
 /// </summary>
-public class JobTests : IDisposable {
+public class GameTests : IDisposable {
 
 	readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests(){
+	public GameTests(){
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Console.SetOut(output);
 		Host.Reset();
